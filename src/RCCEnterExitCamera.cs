@@ -47,7 +47,7 @@ public class RCCEnterExitCamera : MonoBehaviour {
 			required = hit.transform.gameObject.GetComponent<RCCEnterExitCar>();  //Pega o componente RCCEnterExitCar
 			requiredD = required.requiredDistance;  //Pega a distancia necessaria para destravar o carro
 			//Verifica se o jogador não tem as moedas necessárias
-			if (totalcoins <= required.coinsToBuy) 
+			if (totalcoins < required.coinsToBuy) 
 			{
 				shopPanel.SetActive (true);
 			}

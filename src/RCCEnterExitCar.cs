@@ -147,6 +147,7 @@ public class RCCEnterExitCar : MonoBehaviour {
     void GetIn()
 	{
 		
+		distanceTravelled = lastDistance = PlayerPrefs.GetFloat("Total Distance");
 		//Coloca o tag do carro como 'ActiveVehicle' , tag utilizada pelo controle de distancia
 		vehicle.transform.tag = "ActiveVehicle";
 
