@@ -4,12 +4,12 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
+using static Scenes;
 
-const float frame = 0.1f;
-Engine.levels = Scenes.levels;
+Engine.levels = levels;
 Application.LoadLevel(0);
 Engine.Frame(frame);
-Scenes.Print();
+Print();
 string line;
 while (!Application.quitRequested && (line = Console.ReadLine()) != null) {
 	var words = line.Trim().Split(' ', 2);
@@ -32,21 +32,11 @@ while (!Application.quitRequested && (line = Console.ReadLine()) != null) {
 			Move(GameObject.FindWithTag("ActiveVehicle"), n);
 			break;
 		case "wait" when number:
-			for (int i = 0; i < MathF.Round(n / frame); i++)
-				Engine.Frame(frame);
+			Wait(n);
 			break;
 		default:
 			Console.WriteLine("commands: click NAME, press NAME, walk METRES, drive METRES, wait SECONDS");
 			continue;
 	}
-	Scenes.Print();
-}
-
-// About a metre a frame along the body's forward axis.
-static void Move(GameObject body, float metres) {
-	int steps = (int)MathF.Ceiling(MathF.Abs(metres));
-	for (int i = 0; i < steps && body != null; i++) {
-		body.transform.position += body.transform.TransformDirection(Vector3.forward) * (metres / steps);
-		Engine.Frame(frame);
-	}
+	Print();
 }

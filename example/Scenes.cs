@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public static class Scenes {
+	public const float frame = 0.1f;
 	public static readonly Action[] levels = { Menu, City };
 	static readonly List<GameObject> screen = new();
 
@@ -97,6 +98,20 @@ public static class Scenes {
 		trigger.isTrigger = true;
 		trigger.radius = 2;
 		zone.AddComponent<MissionControl>().panelMision = Ui("MissionPanel", false);
+	}
+
+	// Walks or drives the body about a metre a frame along its forward axis.
+	public static void Move(GameObject body, float metres) {
+		int steps = (int)MathF.Ceiling(MathF.Abs(metres));
+		for (int i = 0; i < steps && body != null; i++) {
+			body.transform.position += body.transform.TransformDirection(Vector3.forward) * (metres / steps);
+			Engine.Frame(frame);
+		}
+	}
+
+	public static void Wait(float seconds) {
+		for (int i = 0; i < MathF.Round(seconds / frame); i++)
+			Engine.Frame(frame);
 	}
 
 	public static void Print() {

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace UnityStandardAssets.CrossPlatformInput {
 	public static class CrossPlatformInputManager {
-		static readonly Dictionary<string, int> downFrames = new Dictionary<string, int>();
+		static readonly Dictionary<string, int> downFrames = new();
 
 		// The button is down during the next frame only.
 		public static void SetButtonDown(string name) { downFrames[name] = Time.frameCount + 1; }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace SIS {
 	public static class DBManager {
-		internal static readonly HashSet<string> purchased = new HashSet<string>();
+		internal static readonly HashSet<string> purchased = new();
 
 		public static int GetFunds(string currency) => PlayerPrefs.GetInt(currency);
 		public static void SetFunds(string currency, int value) { PlayerPrefs.SetInt(currency, value); }

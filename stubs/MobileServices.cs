@@ -8,7 +8,7 @@ public static class SA_Singleton<T> where T : new() {
 }
 
 public class UM_GameServiceManager {
-	readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+	readonly Dictionary<string, long> scores = new();
 	public void Connect() { Debug.Log("Game services connected"); }
 	public void SubmitScore(string leaderboardId, long score) { scores[leaderboardId] = score; Debug.Log("SubmitScore " + leaderboardId + " " + score); }
 	public void ShowLeaderBoardUI(string leaderboardId) { Debug.Log("Leaderboard " + leaderboardId + ": " + scores.GetValueOrDefault(leaderboardId)); }

@@ -15,7 +15,7 @@ namespace UnityEngine {
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public static Vector3 zero => new Vector3(0, 0, 0);
+		public static Vector3 zero => default;
 		public static Vector3 forward => new Vector3(0, 0, 1);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
@@ -27,8 +27,7 @@ namespace UnityEngine {
 
 	public struct Quaternion {
 		public float x, y, z, w;
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-		public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+		public static Quaternion identity => new Quaternion { w = 1 };
 		public static Vector3 operator *(Quaternion q, Vector3 v) {
 			var u = new Vector3(q.x, q.y, q.z);
 			var t = Vector3.Cross(u, v) * 2;
@@ -42,7 +41,6 @@ namespace UnityEngine {
 		public string name, tag = "Untagged";
 		public readonly Transform transform;
 		internal readonly List<Component> components = new();
-		bool active = true;
 
 		public GameObject(string name) {
 			this.name = name;
@@ -50,9 +48,9 @@ namespace UnityEngine {
 			Engine.objects.Add(this);
 		}
 
-		public bool activeSelf => active;
-		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public void SetActive(bool value) { active = value; }
+		public bool activeSelf { get; private set; } = true;
+		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public void SetActive(bool value) { activeSelf = value; }
 		public T AddComponent<T>() where T : Component, new() { var c = new T { gameObject = this }; components.Add(c); return c; }
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy);
@@ -213,7 +211,7 @@ namespace UnityEngine {
 
 	// Stand-in only: plays Unity's part. The start registers the level builders and runs the frames.
 	public static class Engine {
-		public static readonly List<GameObject> objects = new List<GameObject>();
+		public static readonly List<GameObject> objects = new();
 		public static Action[] levels;
 		static readonly List<(IEnumerator routine, float due)> routines = new();
 		static HashSet<(Collider trigger, Collider other)> touching = new();
