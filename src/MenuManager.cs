@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.UI;
@@ -122,7 +123,13 @@ public class MenuManager : MonoBehaviour {
 		Application.CaptureScreenshot(screenshot);
 
 		string imagePath = Application.persistentDataPath + "/" + screenshot; 
-		UM_ShareUtility.ShareMedia("Unlock GT Cars driving now in this city with Xtreme Urban Driving simulator game",screenshot);
+		StartCoroutine(Share());
+		// The capture is written at the end of the frame, so the share waits for the next one.
+		IEnumerator Share()
+		{
+			yield return null;
+			UM_ShareUtility.ShareMedia("Unlock GT Cars driving now in this city with Xtreme Urban Driving simulator game",imagePath);
+		}
 	}
 	public void QuitBtn()
 	{

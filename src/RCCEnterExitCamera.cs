@@ -41,8 +41,8 @@ public class RCCEnterExitCamera : MonoBehaviour {
 		Vector3 forward = transform.TransformDirection(Vector3.forward); //Cria uma linha do centro da camera
 		RaycastHit hit;
 
-		//Se a linha do centro da camera bate em um objeto
-		if(Physics.Raycast(rayo.transform.position, forward, out hit, maxRayDistance ))
+		//Se a linha do centro da camera bate em um carro
+		if(Physics.Raycast(rayo.transform.position, forward, out hit, maxRayDistance ) && hit.transform.GetComponent<RCCEnterExitCar>() != null)
 		{
 			required = hit.transform.gameObject.GetComponent<RCCEnterExitCar>();  //Pega o componente RCCEnterExitCar
 			requiredD = required.requiredDistance;  //Pega a distancia necessaria para destravar o carro
@@ -78,7 +78,7 @@ public class RCCEnterExitCamera : MonoBehaviour {
 
 				
 		} else {
-			// With nothing in range, every prompt is hidden so none lingers after looking away.
+			// With no car in range, every prompt is hidden so none lingers after looking away.
 			shopPanel.SetActive(false);
 			unlockedText.SetActive(false);
 			lockedText.SetActive(false);

@@ -1,6 +1,7 @@
 // Stand-ins for Ultimate Mobile (game services, ads, sharing), OneSignal and Google Analytics. No
 // service is reached: each call is logged, and the leaderboard keeps the latest score it was sent.
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public static class SA_Singleton<T> where T : new() {
@@ -20,7 +21,8 @@ public class UM_AdManager {
 }
 
 public static class UM_ShareUtility {
-	public static void ShareMedia(string caption, string media) { Debug.Log("Share " + caption + " " + media); }
+	// Like a share sheet, it opens the file, which must be there.
+	public static void ShareMedia(string caption, string media) { File.OpenRead(media).Dispose(); Debug.Log("Share " + caption + " " + media); }
 }
 
 public static class GoogleAnalytics {

@@ -142,7 +142,7 @@ namespace UnityEngine {
 			hit = default;
 			direction = direction * (1 / MathF.Sqrt(Vector3.Dot(direction, direction)));
 			float nearest = maxDistance;
-			foreach (var c in Engine.Active<Collider>().Where(c => !c.isTrigger)) {
+			foreach (var c in Engine.Active<Collider>()) {
 				var m = origin - c.transform.position;
 				float b = Vector3.Dot(m, direction), inside = Vector3.Dot(m, m) - c.size * c.size;
 				if (inside <= 0 || b * b < inside)
@@ -183,7 +183,8 @@ namespace UnityEngine {
 		public static bool quitRequested;
 		public static void LoadLevel(int index) { Engine.Load(index); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-		public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot " + filename); }
+		// Nothing is rendered: a blank file stands in for the capture, written as the next frame begins.
+		public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot " + filename); Engine.capture = Path.Combine(persistentDataPath, filename); }
 		public static void Quit() { Debug.Log("Quit"); quitRequested = true; }
 	}
 
@@ -215,6 +216,7 @@ namespace UnityEngine {
 		public static Action[] levels;
 		static readonly List<(IEnumerator routine, float due)> routines = new();
 		static HashSet<(Collider trigger, Collider other)> touching = new();
+		internal static string capture;
 
 		// The components of type T on active objects.
 		public static List<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
@@ -237,6 +239,11 @@ namespace UnityEngine {
 
 		public static void Frame(float seconds) {
 			Time.frameCount++;
+			if (capture != null) {
+				Directory.CreateDirectory(Application.persistentDataPath);
+				File.WriteAllBytes(capture, new byte[0]);
+				capture = null;
+			}
 			Time.time += seconds;
 			var scripts = Active<MonoBehaviour>().Where(s => s.enabled).ToList();
 			foreach (var s in scripts.Where(s => !s.awoken)) { s.awoken = true; s.Call("Awake", null); }

@@ -115,9 +115,10 @@ public class GameTests {
 		menu.RankBtn();
 		menu.RateBtn();
 		menu.ShareBtn();
+		Engine.Frame(frame);
 		Assert.Contains("Leaderboard leaderboard_extreme_drivers", log.ToString());
 		Assert.Contains("OpenURL market://details?id=com.midevan.racingcity", log.ToString());
-		Assert.Matches("Share .+ screenshot-xtreme.png", log.ToString());
+		Assert.Contains(" " + Application.persistentDataPath + "/screenshot-xtreme.png\n", log.ToString());
 	}
 
 	[Fact]
@@ -135,6 +136,9 @@ public class GameTests {
 		player.position = new Vector3(0, 0, 8);
 		Engine.Frame(frame);
 		Assert.StartsWith("screen: UnlockedPrompt | PlayerControls\n", Screen());
+		player.position = new Vector3(0, 0, 26.5f);
+		Engine.Frame(frame);
+		Assert.StartsWith("screen: PlayerControls\n", Screen());
 	}
 
 	[Fact]
