@@ -42,14 +42,12 @@ public class MenuManager : MonoBehaviour {
 		totalDistance=PlayerPrefs.GetFloat("Total Distance");
 
 		// Distance is kept in metres, e.g. 12345.6 shows as "12.35 km".
-		distanceText.text = ((float)totalDistance/1000).ToString("F2") +" km";
+		distanceText.text = (totalDistance/1000).ToString("F2") +" km";
 
 		coinsText.text = totalCoins.ToString();
 		// The leaderboard takes whole numbers, so the distance is truncated, e.g. 12345.6 m posts
-		// 12345. The inner cast unwraps the ObscuredFloat first.
-		int mydistanceInt = (int)(float)totalDistance;
-
-		SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(leaderBoard_Id, mydistanceInt);
+		// 12345.
+		SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(leaderBoard_Id, (int)totalDistance);
 
 	}
 	
